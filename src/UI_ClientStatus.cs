@@ -17,12 +17,9 @@ public class UI_ClientStatus : MonoBehaviour
         instance = this;
 
         this.ClientStatusAwake();
+        this.EventsAwake();
     }
 
-    /// <summary>
-    /// Awake never calls this, so the round-start and match-end hiding is not subscribed by this
-    /// class.
-    /// </summary>
     private void EventsAwake()
     {
         EventManager.RoundStartEvent += this.OnRoundStart;
