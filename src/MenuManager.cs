@@ -16,6 +16,8 @@ public class MenuManager : MonoBehaviour
     private void Awake()
     {
         instance = this;
+        // No overlay shows when the menu wakes; one left over from an earlier scene would block Back.
+        overlayState = MenuOverlayState.None;
     }
 
     // STATES
