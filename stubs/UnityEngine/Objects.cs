@@ -19,6 +19,7 @@ namespace UnityEngine
                 gameObject.SetActive(false);
                 gameObject.destroyed = true;
                 gameObject.transform.SetParent(null);
+                MonoBehaviour.scripts.RemoveAll(script => script.transform.root == gameObject.transform);
             }
         }
     }
@@ -110,6 +111,8 @@ namespace UnityEngine
         internal readonly List<Transform> children = new List<Transform>();
 
         public Transform parent { get; private set; }
+
+        public Transform root => this.parent == null ? this : this.parent.root;
 
         public Vector3 localPosition { get; set; }
 
