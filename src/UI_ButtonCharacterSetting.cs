@@ -38,7 +38,6 @@ public class UI_ButtonCharacterSetting : Button
 		this.unlocked = _unlocked;
 		this.tPrefix.text = _name;
 		this.imageLock.enabled = !_unlocked;
-		return;
 	}
 
     /// <summary>
@@ -48,13 +47,11 @@ public class UI_ButtonCharacterSetting : Button
 	{
 		this.tPrefix.text = _prefix;
 		this.tName.text = _name;
-		return;
 	}
 
     public void UpdateSprite(Sprite _sprite)
 	{
 		this.bImage.sprite = _sprite;
-		return;
 	}
 
     // overrides
@@ -65,7 +62,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SelectedEvent(this.index, true, false);
 		}
-		return;
 	}
 
     public override void OnDeselect(BaseEventData eventData)
@@ -75,7 +71,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SelectedEvent(this.index, false, false);
 		}
-		return;
 	}
 
     public override void OnPointerEnter(PointerEventData eventData)
@@ -85,7 +80,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SelectedEvent(this.index, true, true);
 		}
-		return;
 	}
 
     public override void OnPointerExit(PointerEventData eventData)
@@ -95,7 +89,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SelectedEvent(this.index, false, true);
 		}
-		return;
 	}
 
     public void VirtualSelect()
@@ -104,7 +97,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SelectedEvent(this.index, true, false);
 		}
-		return;
 	}
 
     /// <summary>
@@ -117,7 +109,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SubmitEvent(this, this.index);
 		}
-		return;
 	}
 
     /// <summary>
@@ -131,7 +122,6 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SubmitEvent(this, this.index);
 		}
-		return;
 	}
 
     /// <summary>
@@ -144,6 +134,5 @@ public class UI_ButtonCharacterSetting : Button
 		{
 			this.SubmitEvent(this, this.index);
 		}
-		return;
 	}
 }
