@@ -33,7 +33,7 @@ public class UI_DronePreview : MonoBehaviour, IPlayerPreview
         {
             // Loads RT_PlayerOptionsPreview0…5; a missing asset leaves a null entry and the camera
             // then renders to the screen.
-            this.renderTextures[i] = (Resources.Load("textures/RT_PlayerOptionsPreview" + i) as RenderTexture);
+            this.renderTextures[i] = Resources.Load("textures/RT_PlayerOptionsPreview" + i) as RenderTexture;
         }
 
         // Uses the materials getter, which instantiates per-renderer copies; index 1 is the
@@ -47,7 +47,7 @@ public class UI_DronePreview : MonoBehaviour, IPlayerPreview
 
         // Spaced 10 units apart below the scene so previews never overlap each other; id 3 sits at
         // x = 30, y = -100.
-        this.transform.position = new Vector3(((float)_playerMatchId) * 10f, -100f, 0f);
+        this.transform.position = new Vector3(_playerMatchId * 10f, -100f, 0f);
 
         if (_renderPosition == PlayerPreviewPosition.Winnerboard)
         {
