@@ -297,13 +297,13 @@ public class UI_ChangeControls : MonoBehaviour
 
     private void InitNavigation()
     {
-        this.navBack.onClick.AddListener(() => this.ButtonNextHandler(this.navBack));
+        this.navBack.onClick.AddListener(() => this.NavBackHandler(this.navBack));
     }
 
     /// <summary>
-    /// Despite the name, this goes back to the game options overlay, the same as the Back button.
+    /// Goes back to the game options overlay, the same as the Back button.
     /// </summary>
-    private void ButtonNextHandler(Button target)
+    private void NavBackHandler(Button target)
     {
         AudioManager.instance.PlaySFX("sfx/UI_Back", gameObject);
         MenuManager.OverlayStateSwitcher(MenuOverlayState.GameOptions);
