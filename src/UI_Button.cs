@@ -79,7 +79,7 @@ public class UI_Button : Button
         }
     }
 
-    // for virtual keyboard input (eg. joystick "A" npt picked up by EventSystem OnSubmit)
+    // for virtual keyboard input (eg. joystick "A" not picked up by EventSystem OnSubmit)
     public void VirtualSubmit()
     {
         if (bEnabled && this.SubmitEvent != null)

@@ -354,7 +354,7 @@ public class UI_ChangeControls : MonoBehaviour
     /// </summary>
     private void StartRemapPromptTimeoutRoutine(bool _start)
     {
-        // stop previous if neded
+        // stop previous if needed
         if (isInRemapPromptTimeoutRoutine)
         {
             // Stopping the coroutine skips its own flag reset, so the flag is cleared here.
